@@ -14,6 +14,7 @@ namespace TORREZO.Client.ST
 	public class ST_AssembleTypeList : FrmList
 	{
 		private System.Windows.Forms.ToolBarButton AddButton;
+		private System.Windows.Forms.ToolBarButton CopyButton;
 		public System.Windows.Forms.ToolBarButton UpdateButton;
 		private System.Windows.Forms.ToolBarButton DelButton;
 		private System.Windows.Forms.ToolBarButton ExitButton;
@@ -65,6 +66,7 @@ namespace TORREZO.Client.ST
 		{
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(ST_AssembleTypeList));
 			this.AddButton = new System.Windows.Forms.ToolBarButton();
+			this.CopyButton = new System.Windows.Forms.ToolBarButton();
 			this.UpdateButton = new System.Windows.Forms.ToolBarButton();
 			this.DelButton = new System.Windows.Forms.ToolBarButton();
 			this.toolBarButton5 = new System.Windows.Forms.ToolBarButton();
@@ -88,6 +90,7 @@ namespace TORREZO.Client.ST
 			this.toolBarBase.Buttons.AddRange(new System.Windows.Forms.ToolBarButton[] {
 																						   this.BrowseButton,
 																						   this.AddButton,
+																						   this.CopyButton,
 																						   this.UpdateButton,
 																						   this.DelButton,
 																						   this.toolBarButton5,
@@ -115,6 +118,12 @@ namespace TORREZO.Client.ST
 			this.AddButton.Tag = "AddButton";	
 			this.AddButton.Text = "新增";
 			this.AddButton.ToolTipText = "新增一条记录(F5)";
+			// 
+			// CopyButton
+			// 
+			this.CopyButton.Tag = "CopyButton";
+			this.CopyButton.Text = "复制";
+			this.CopyButton.ToolTipText = "复制当前记录新增一条记录";
 			// 
 			// UpdateButton
 			// 
