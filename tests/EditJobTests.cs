@@ -59,10 +59,8 @@ namespace TORREZO.Client.ST.Tests
 		[Fact]
 		public void UpdateKeepsTheCodeSavesTheNameClosesAndRequeries()
 		{
-			using (ListUser sUser = new ListUser("ST_FreightCompany_Edit"))
+			using (ListUser sUser = Seeded("ST_FreightCompany_Edit"))
 			{
-				Store("A01", "Bolt");
-				Store("A02", "Nut");
 				sUser.Query("", "");
 				sUser.Select(1);
 				bool bCodeReadOnly = false;
@@ -74,23 +72,20 @@ namespace TORREZO.Client.ST.Tests
 				});
 				sUser.Click("UpdateButton");
 				Assert.True(bCodeReadOnly);
-				Assert.Equal("A01 Bolt|A02 Nut M8", sUser.Rows());
+				Assert.Equal("A01 Bolt|A02 Nut M8|B01 Beam", sUser.Rows());
 			}
 		}
 
 		[Fact]
 		public void BrowseShowsTheRecordReadOnlyAndRefusesADeletedOne()
 		{
-			using (ListUser sUser = new ListUser("ST_FreightCompany_Edit"))
+			using (ListUser sUser = Seeded("ST_FreightCompany_Edit"))
 			{
-				Store("A01", "Bolt");
-				Store("A02", "Nut");
 				sUser.Query("", "");
 				sUser.Select(1);
 				string sBrowse = null;
 				sUser.Answers.Enqueue(f => { sBrowse = Input(f, "AssembleTypeName").Text + Input(f, "AssembleTypeName").ReadOnly + f.Controls["SaveButton"].Enabled; f.Close(); });
-				typeof(System.Windows.Forms.Control).GetMethod("OnDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(sUser.Grid, new object[] { System.EventArgs.Empty });
-				sUser.Pump();
+				sUser.DoubleClick();
 				Assert.Equal("NutTrueFalse", sBrowse);
 				StaticVariable.sA3WebService = new A3WebService();
 				Store("A01", "Bolt");
@@ -105,22 +100,21 @@ namespace TORREZO.Client.ST.Tests
 		[Fact]
 		public void CopySeedsANewRecordWithTheCurrentValues()
 		{
-			using (ListUser sUser = new ListUser("ST_FreightCompany_Edit"))
+			using (ListUser sUser = Seeded("ST_FreightCompany_Edit"))
 			{
-				Store("A01", "Bolt");
 				sUser.Query("", "");
 				string sCopied = null;
 				sUser.Answers.Enqueue(f =>
 				{
 					sCopied = Input(f, "AssembleTypeCode").Text + Input(f, "AssembleTypeName").Text;
-					Fill(f, "A02", null);
+					Fill(f, "A03", null);
 					Press(f, "SaveButton");
 					Press(f, "CancelOperationButton");
 				});
 				sUser.Click("CopyButton");
 				Assert.Equal("A01Bolt", sCopied);
 				Assert.Equal(new string[] { "查询条件", "FrmAssembleTypeInput---新增", "保存完毕！" }, sUser.Shown);
-				Assert.Equal("A01 Bolt|A02 Bolt", Stored());
+				Assert.Equal("A01 Bolt|A02 Nut|A03 Bolt|B01 Beam", Stored());
 			}
 		}
 	}

@@ -11,15 +11,6 @@ namespace TORREZO.Client.ST.Tests
 	{
 		private const string Edit = "ST_FreightCompany_Edit";
 
-		private static ListUser Seeded(params string[] UserRights)
-		{
-			ListUser sUser = new ListUser(UserRights);
-			Store("A01", "Bolt");
-			Store("A02", "Nut");
-			Store("B01", "Beam");
-			return sUser;
-		}
-
 		[Fact]
 		public void QueryShowsMatchingRowsAndTheCondition()
 		{

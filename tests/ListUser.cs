@@ -42,6 +42,18 @@ namespace TORREZO.Client.ST.Tests
 			this.Pump();
 		}
 
+		/// <summary>
+		/// 服务器中先存有三条记录
+		/// </summary>
+		public static ListUser Seeded(params string[] UserRights)
+		{
+			ListUser sUser = new ListUser(UserRights);
+			Store("A01", "Bolt");
+			Store("A02", "Nut");
+			Store("B01", "Beam");
+			return sUser;
+		}
+
 		private void Watcher_Tick(object sender, EventArgs e)
 		{
 			// 只回答最后打开的窗口：输入窗口装载时弹出的消息窗口先得到回答
@@ -87,6 +99,12 @@ namespace TORREZO.Client.ST.Tests
 		{
 			this.Answers.Enqueue(f => { Fill(f, Code, Name); Press(f, "OkButton"); });
 			this.Click("QueryButton");
+		}
+
+		public void DoubleClick()
+		{
+			typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this.Grid, new object[] { EventArgs.Empty });
+			this.Pump();
 		}
 
 		public void Select(int Row)
