@@ -212,6 +212,7 @@ namespace TORREZO.Client.ST
 			// The list passes raw state numbers: 0 for add or copy, 1 for update, 2 for browse.
 			sST_AssembleTypeEdit.OperationState=0;
 			sST_AssembleTypeEdit.ShowDialog();
+			sST_AssembleTypeEdit.Dispose();
 		}
 		#endregion
 
@@ -233,6 +234,7 @@ namespace TORREZO.Client.ST
 			sST_AssembleTypeEdit.OperationState=OperationState;
 			sST_AssembleTypeEdit.QueryData = this.QueryReturnTable;
 			sST_AssembleTypeEdit.ShowDialog();
+			sST_AssembleTypeEdit.Dispose();
 		}
 		#endregion
 
@@ -323,6 +325,7 @@ namespace TORREZO.Client.ST
 					{
 						if (SecurityOperation(sender ,this.UpdateButton.Tag.ToString())  ==false) return;
 						this.BrowseRowOperation(1,false); 
+						this.QueryButtonOperation(false);
 					}
 					break;
 			}
@@ -338,8 +341,8 @@ namespace TORREZO.Client.ST
 			// An empty key needs no rights.
 			if (KeyString.Trim()=="") return true;
 			
-			string ObjectCodeInput = "ST_FreightCompany_Edit"; 
-			string ObjectCodeQuery = "ST_FreightCompany_Query"; 
+			string ObjectCodeInput = "ST_AssembleType_Edit"; 
+			string ObjectCodeQuery = "ST_AssembleType_Query"; 
 
 			switch (KeyString) 
 			{
@@ -386,6 +389,7 @@ namespace TORREZO.Client.ST
 						this.QueryOperation();
 					}
 				}
+				sST_AssembleTypeQc.Dispose();
 			}
 			else 
 			{

@@ -9,7 +9,7 @@ namespace TORREZO.Client.ST.Tests
 	/// </summary>
 	public class ListJobTests
 	{
-		private const string Edit = "ST_FreightCompany_Edit";
+		private const string Edit = "ST_AssembleType_Edit";
 
 		[Fact]
 		public void QueryShowsMatchingRowsAndTheCondition()
@@ -95,10 +95,12 @@ namespace TORREZO.Client.ST.Tests
 			}
 		}
 
-		[Fact]
-		public void WithoutTheEditRightOnlyBrowseQueryAndRefreshWork()
+		[Theory]
+		[InlineData("")]
+		[InlineData("ST_FreightCompany_Edit")]
+		public void WithoutTheEditRightOnlyBrowseQueryAndRefreshWork(string sRight)
 		{
-			using (ListUser sUser = Seeded())
+			using (ListUser sUser = Seeded(sRight))
 			{
 				sUser.Query("", "");
 				foreach (string sTag in new string[] { "AddButton", "CopyButton", "UpdateButton", "DelButton" }) sUser.Click(sTag);
