@@ -12,7 +12,7 @@ namespace TORREZO.Client.ST.Tests
 		[Fact]
 		public void AddSavesAndStaysOpenEmptyForTheNext()
 		{
-			using (ListUser sUser = new ListUser("ST_AssembleType_Edit"))
+			using (ListUser sUser = new ListUser(Edit))
 			{
 				string sAfterSave = null;
 				sUser.Answers.Enqueue(f =>
@@ -35,7 +35,7 @@ namespace TORREZO.Client.ST.Tests
 		[Fact]
 		public void AddRefusesAnEmptyRequiredFieldAndAnExistingCodeAndCancelSavesNothing()
 		{
-			using (ListUser sUser = new ListUser("ST_AssembleType_Edit"))
+			using (ListUser sUser = new ListUser(Edit))
 			{
 				Store("A01", "Bolt");
 				bool bNameFocused = false;
@@ -59,7 +59,7 @@ namespace TORREZO.Client.ST.Tests
 		[Fact]
 		public void UpdateKeepsTheCodeSavesTheNameClosesAndRequeries()
 		{
-			using (ListUser sUser = Seeded("ST_AssembleType_Edit"))
+			using (ListUser sUser = Seeded(Edit))
 			{
 				sUser.Query("", "");
 				sUser.Select(1);
@@ -79,7 +79,7 @@ namespace TORREZO.Client.ST.Tests
 		[Fact]
 		public void BrowseShowsTheRecordReadOnlyAndRefusesADeletedOne()
 		{
-			using (ListUser sUser = Seeded("ST_AssembleType_Edit"))
+			using (ListUser sUser = Seeded(Edit))
 			{
 				sUser.Query("", "");
 				sUser.Select(1);
@@ -100,7 +100,7 @@ namespace TORREZO.Client.ST.Tests
 		[Fact]
 		public void CopySeedsANewRecordWithTheCurrentValues()
 		{
-			using (ListUser sUser = Seeded("ST_AssembleType_Edit"))
+			using (ListUser sUser = Seeded(Edit))
 			{
 				sUser.Query("", "");
 				string sCopied = null;

@@ -9,8 +9,6 @@ namespace TORREZO.Client.ST.Tests
 	/// </summary>
 	public class ListJobTests
 	{
-		private const string Edit = "ST_AssembleType_Edit";
-
 		[Fact]
 		public void QueryShowsMatchingRowsAndTheCondition()
 		{

@@ -16,6 +16,10 @@ namespace TORREZO.Client.ST.Tests
 	/// </summary>
 	public class ListUser : IDisposable
 	{
+		/// <summary>
+		/// 新增、复制、修改和删除所需的权限
+		/// </summary>
+		public const string Edit = "ST_AssembleType_Edit";
 		public ST_AssembleTypeList List;
 		public DataGridView Grid;
 		/// <summary>
