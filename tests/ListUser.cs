@@ -60,8 +60,8 @@ namespace TORREZO.Client.ST.Tests
 
 		private void Watcher_Tick(object sender, EventArgs e)
 		{
-			// 只回答最后打开的窗口：输入窗口装载时弹出的消息窗口先得到回答
-			Form sForm = Application.OpenForms.Cast<Form>().LastOrDefault();
+			// 只回答已激活的窗口：Mono 不理会对尚未激活的窗口的关闭；输入窗口装载时弹出的消息窗口先得到回答
+			Form sForm = Form.ActiveForm;
 			if (sForm == null || !sForm.Modal || !this.Answered.Add(sForm)) return;
 			FieldInfo sText = sForm.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
 			this.Shown.Add(sText == null ? sForm.Text : (string)sText.GetValue(sForm));
