@@ -209,8 +209,7 @@ namespace TORREZO.Client.ST
 		{
 			ST_AssembleTypeEdit sST_AssembleTypeEdit = new ST_AssembleTypeEdit();
 			sST_AssembleTypeEdit.QueryData = this.QueryReturnTable;
-			// The list passes raw state numbers: 0 for add or copy, 1 for update, 2 for browse.
-			sST_AssembleTypeEdit.OperationState=0;
+			sST_AssembleTypeEdit.OperationState=OperationStateType.Add;
 			sST_AssembleTypeEdit.ShowDialog();
 			sST_AssembleTypeEdit.Dispose();
 		}
@@ -267,7 +266,7 @@ namespace TORREZO.Client.ST
 		/// </summary>
 		private void gridBaseSetQuery_DoubleClick(object sender, System.EventArgs e)
 		{
-			this.BrowseRowOperation(2,false);
+			this.BrowseRowOperation(OperationStateType.Browse,false);
 		}
 		#endregion
 
@@ -283,12 +282,12 @@ namespace TORREZO.Client.ST
 			if (SecurityOperation(sender ,e.Button.Tag.ToString()) ==false) return;
 			switch (e.Button.Tag.ToString()) 
 			{
-				case "CopyButton": this.BrowseRowOperation(0,true); break; 
+				case "CopyButton": this.BrowseRowOperation(OperationStateType.Add,true); break; 
 				case "AddButton" : this.AddRowOperation(); break;
 				// ShowDialog blocks, so the re-query runs after the edit dialog closes and reloads
 				// the grid with the stored condition.
-				case "UpdateButton": this.BrowseRowOperation(1,false); this.QueryButtonOperation(false); break;
-				case "BrowseButton": this.BrowseRowOperation(2,false); break;
+				case "UpdateButton": this.BrowseRowOperation(OperationStateType.Update,false); this.QueryButtonOperation(false); break;
+				case "BrowseButton": this.BrowseRowOperation(OperationStateType.Browse,false); break;
 				// The grid is re-queried after a delete so the removed row disappears.
 				case "DelButton": this.DeleteButtonOperation(); this.QueryButtonOperation(false); break;
 				case "RefreshButton": this.QueryButtonOperation(false); break;
@@ -324,7 +323,7 @@ namespace TORREZO.Client.ST
 					if (this.UpdateButton.Enabled)
 					{
 						if (SecurityOperation(sender ,this.UpdateButton.Tag.ToString())  ==false) return;
-						this.BrowseRowOperation(1,false); 
+						this.BrowseRowOperation(OperationStateType.Update,false); 
 						this.QueryButtonOperation(false);
 					}
 					break;
